@@ -118,11 +118,15 @@ namespace UnityEngine
         // calls the method on each MonoBehaviour of the object
         public void SendMessage(string methodName, object value = null)
         {
+            bool received = false;
             foreach (MonoBehaviour b in all.OfType<MonoBehaviour>().Where(c => c.gameObject == this).ToList())
             {
                 MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 m?.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
+                received |= m != null;
             }
+            if (!received)
+                Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
     }
 
