@@ -73,7 +73,7 @@ public class CarGameplay : MonoBehaviour
 
         carcontroller.m_FullTorqueOverAllWheels = (carcontroller.m_FullTorqueOverAllWheels / 2) + (carcontroller.m_FullTorqueOverAllWheels / 2) * (accelerationUpdate);
         carcontroller.m_ReverseTorque = (carcontroller.m_ReverseTorque / 2) + (carcontroller.m_ReverseTorque / 2) * (accelerationUpdate);
-        carcontroller.m_Topspeed = (carcontroller.m_ReverseTorque / 2) + (carcontroller.m_ReverseTorque / 2) * (topSpeedUpdate);
+        carcontroller.m_Topspeed = (carcontroller.m_Topspeed / 2) + (carcontroller.m_Topspeed / 2) * (topSpeedUpdate);
         carcontroller.m_SteerHelper = (carcontroller.m_SteerHelper / 2) + (carcontroller.m_SteerHelper / 2) * (handlingUpdate);
     }
 

@@ -115,7 +115,7 @@ public class GamePlay : MonoBehaviour
                         return;
                     }
                     RandomAd.AdLoaded = false;
-                    if (!UI[3].activeSelf)
+                    if (!UI[0].activeSelf)
                     {
                         Pause();
                     }
