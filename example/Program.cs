@@ -159,7 +159,6 @@ public class LevelScene
     {
         string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject car = gamePlay.PlayerVehicle;
-        GameObject spot = GameObject.FindWithTag("Task");
         switch (word.FirstOrDefault())
         {
             case "wait":
@@ -178,6 +177,7 @@ public class LevelScene
                 gamePlay.gameObject.SendMessage(word[1], word.Length > 2 ? int.Parse(word[2]) : null);
                 break;
             case "park":
+                GameObject spot = GameObject.FindWithTag("Task");
                 if (spot)
                 {
                     car.transform.position = spot.transform.position;
