@@ -101,7 +101,7 @@ public class CarGameplay : MonoBehaviour
         {
             if ((collision.gameObject.layer == LayerMask.NameToLayer("BG")) || collision.relativeVelocity.magnitude > 20)
             {
-                collisionImpactDelay += 2f;
+                collisionImpactDelay = Time.time + 2f;
                 player_State.gameObject.GetComponent<soundControll>().collisionImpact();
                 StartCoroutine(player_State.collisioneffect(collision.relativeVelocity.magnitude * 3));
                 player_State.coinCollect(-20);

@@ -92,7 +92,9 @@ public class LevelTests
         Assert.Contains("CoinText:  -20", screen);
         Assert.Contains("Sound: crash", log.ToString());
         Assert.Contains("Vibrate", log.ToString());
-        Assert.Contains("Coin_txt: 60 | PText: 10 % |", Do("crash 5 bg"));
+        // a second hit within 2 s of play costs nothing
+        Assert.Contains("Coin_txt: 80 | PText: 25 % |", Do("crash 25"));
+        Assert.Contains("Coin_txt: 60 | PText: 10 % |", Do("wait 3", "crash 5 bg"));
     }
 
     [Fact]
@@ -100,7 +102,7 @@ public class LevelTests
     {
         Play("car=1 Coin=10", "wait 5", "crash 25");
         Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
-        Do("crash 5 bg");
+        Do("wait 3", "crash 5 bg");
         Assert.Contains("Can't update Coin", log.ToString());
         Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
     }
@@ -109,7 +111,7 @@ public class LevelTests
     public void LifeRunsOutWithFewCoinsFailsTheLevel()
     {
         // parking gives 100 coins, two crashes take 40: too few for more life
-        string screen = Play("car=1", "wait 5", "park", "crash 25", "crash 5 bg", "crash 34");
+        string screen = Play("car=1", "wait 5", "park", "crash 25", "wait 3", "crash 5 bg", "wait 3", "crash 34");
         Assert.Contains("State: LEVEL FAILED | score_txt: Score : 100 |", screen);
         Assert.Equal(60 + 50 - 20, PlayerPrefs.GetInt("Coin"));
     }
