@@ -81,7 +81,7 @@ public class CarGameplay : MonoBehaviour
     {
         if (collider.gameObject.tag == "Task")
         {
-            collider.gameObject.gameObject.SetActive(false);
+            collider.gameObject.SetActive(false);
             collider.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
           
             collider.transform.parent.gameObject.SetActive(false);
