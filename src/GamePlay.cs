@@ -88,7 +88,7 @@ public class GamePlay : MonoBehaviour
 
     void Start()
     {
-        Ad = (AD)GetComponent(typeof(AD));
+        Ad = GetComponent<AD>();
 
         GameStart = false; //starting position
         Time.timeScale = 1;
@@ -320,11 +320,11 @@ public class GamePlay : MonoBehaviour
         }
         if (Application.loadedLevelName != "FreeRun")
         {
-            GameObject props = (GameObject)Instantiate(levelProps[trollyData.propsPosition[trollyData.levelToLoad[currentlevel-1]-1][0]]);
+            GameObject props = Instantiate(levelProps[trollyData.propsPosition[trollyData.levelToLoad[currentlevel-1]-1][0]]);
             totalParking = props.transform.childCount;
         }
 
-        PlayerVehicle = Instantiate(Players[CarNumber - 1], transform.position, transform.rotation) as GameObject;
+        PlayerVehicle = Instantiate(Players[CarNumber - 1], transform.position, transform.rotation);
         transform.parent = PlayerVehicle.transform;    //makes player gamecamparent of the car
         PlayerPrefs.SetString("carName", PlayerVehicle.name);
 
@@ -344,7 +344,7 @@ public class GamePlay : MonoBehaviour
 
         timer.currentLevel = currentlevel;
 
-        float totalTime = (float)trollyData.levelTimer[CarNumber - 1,trollyData.levelToLoad[currentlevel - 1] - 1] + (float)trollyData.extraTime[CarNumber - 1, trollyData.levelToLoad[currentlevel - 1] - 1] + 2;
+        float totalTime = trollyData.levelTimer[CarNumber - 1,trollyData.levelToLoad[currentlevel - 1] - 1] + trollyData.extraTime[CarNumber - 1, trollyData.levelToLoad[currentlevel - 1] - 1] + 2;
         if (timeType == TimeType.timeDecrease)
         {
             timer.timeLeft = (int)totalTime;
