@@ -1,4 +1,4 @@
-// The start: does Unity's part for the level scene. It builds the scene's objects as the scene file would,
+// Does Unity's part for the level scene. It builds the scene's objects as the scene file would,
 // with blank art and sound, plays frames and takes the player's input as typed commands.
 using System;
 using System.Linq;

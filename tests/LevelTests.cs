@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
-// Each job of a level, played through the example's scene as a player would
+// What a level does, played through the example's scene as a player would
 public class LevelTests
 {
     LevelScene level;
